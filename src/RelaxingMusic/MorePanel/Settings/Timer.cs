@@ -1,0 +1,52 @@
+namespace RelaxingMusic.MorePanel.Settings
+{
+    using Torvotor.Utils.Player;
+    using Torvotor.Utils.Player.Helper;
+    using RelaxingMusic.Utils.Settings;
+    using System;
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// Label showing the time left on the sleep timer as hours:minutes.
+    /// </summary>
+    public class Timer : MonoBehaviour
+    {
+        private void OnGotTimerStatus(TimerStatus status)
+        {
+            if (status.IsActive)
+            {
+                // TimeUntilEnd is in milliseconds. For example, 5,430,000 ms is 1 h 30 min 30 s,
+                // shown as "01:31".
+                TimeSpan span = TimeSpan.FromMilliseconds((double) status.TimeUntilEnd);
+                base.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0:D2}:{1:D2}", span.Hours, span.Minutes + 1);
+            }
+            else
+            {
+                base.GetComponent<UnityEngine.UI.Text>().text = string.Empty;
+            }
+        }
+
+        private void OnTimerActivate(bool value)
+        {
+            if (!value)
+            {
+                base.GetComponent<UnityEngine.UI.Text>().text = string.Empty;
+            }
+            else
+            {
+                // Only asks for the status; the label is filled in later by OnGotTimerStatus.
+                MusicPlayer.Instance.GetTimerInfo();
+            }
+        }
+
+        private void Start()
+        {
+            GameSetting.Instance.OnIsTimerActivatedChange += new GameSetting.OnSettingChange<bool>(this.OnTimerActivate);
+            MusicPlayer instance = MusicPlayer.Instance;
+            // Delegate.Combine adds this handler next to any handlers already registered, rather
+            // than replacing them.
+            instance.OnGotTimer = (MusicPlayer.OnGotTimerInfo) Delegate.Combine((Delegate) instance.OnGotTimer, new MusicPlayer.OnGotTimerInfo(this.OnGotTimerStatus));
+        }
+    }
+}
