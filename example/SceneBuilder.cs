@@ -45,7 +45,7 @@ namespace RelaxingMusic.Example
             GameObject row = Make("SongRow", null, Vector3.zero, typeof(RectTransform), typeof(SongRowController));
             Make("Text", row.transform, new Vector3(-200, 0, 0), typeof(Text));
             Make("Background", row.transform, Vector3.zero, typeof(Image));
-            Button<ToggleSongButton>("Toggle", row.transform, new Vector3(250, 0, 0), "toggle_off", 60f);
+            ToggleSprites(Button<ToggleSongButton>("Toggle", row.transform, new Vector3(250, 0, 0), "toggle_off", 60f));
             Host.RegisterPrefab("Prefabs/SongRow", row);
 
             for (int i = 1; i <= 3; i++)
@@ -222,10 +222,15 @@ namespace RelaxingMusic.Example
 
         private static void Toggle(Transform row)
         {
-            ToggleButton toggle = Button<ToggleButton>("Toggle", row, new Vector3(4, 0, 0), "toggle_off", 0.7f);
+            ToggleButton toggle = ToggleSprites(Button<ToggleButton>("Toggle", row, new Vector3(4, 0, 0), "toggle_off", 0.7f));
+            Image(Make("Icon", toggle.transform, Vector3.zero, typeof(RectTransform)), "toggle_icon");
+        }
+
+        private static ToggleButton ToggleSprites(ToggleButton toggle)
+        {
             toggle.OffSprite = toggle.GetComponent<SpriteRenderer>().sprite;
             toggle.OnSprite = Host.BlankSprite("toggle_on");
-            Image(Make("Icon", toggle.transform, Vector3.zero, typeof(RectTransform)), "toggle_icon");
+            return toggle;
         }
 
         private static void MenuButton(Transform buttons, string name, MoreButton.ButtonType type)
