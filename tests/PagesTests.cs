@@ -86,7 +86,7 @@ namespace RelaxingMusic.Tests
             AppScene.Load();
             Assert.Equal(90 * 60000, GameSetting.Instance.Timer);
             Open("Settings");
-            Assert.Equal(new[] { "1", "30" }, new[] { AppScene.Text(SETTINGS + "Timer/TimerObject/Hours"), AppScene.Text(SETTINGS + "Timer/TimerObject/Minutes") });
+            Assert.Equal(new[] { "1", "30" }, new[] { AppScene.Get<UnityEngine.UI.InputField>(SETTINGS + "Timer/TimerObject/Hours").text, AppScene.Get<UnityEngine.UI.InputField>(SETTINGS + "Timer/TimerObject/Minutes").text });
 
             AppScene.Run("set " + SETTINGS + "Timer/TimerObject/Hours 0", "set " + SETTINGS + "Timer/TimerObject/Minutes 75");
             Assert.Equal("59", AppScene.Get<UnityEngine.UI.InputField>(SETTINGS + "Timer/TimerObject/Minutes").text);

@@ -11,7 +11,7 @@ namespace RelaxingMusic.GUI
         /// </summary>
         protected override void ButtonClick()
         {
-            Application.OpenURL("https://play.google.com/store/apps/details?id=pl.torvotor.fitnessworkoutmusic");
+            Application.OpenURL("https://play.google.com/store/apps/details?id=pl.torvotor.relaxingmusicromanticpiano");
         }
     }
 }

@@ -118,7 +118,7 @@ namespace RelaxingMusic.Scene
             this.SRendered.sprite = this.BackgroundHelper.sprite;
             this.SRendered.color = Color.white;
             this.BackgroundHelper.color = this.whiteClear;
-            this.StartCoroutine(this.changeBackground());
+            this.StartCoroutine(this.CHANGE_BACKGROUND_COROUTINE_NAME);
 
         }
     }

@@ -499,8 +499,8 @@ namespace RelaxingMusic.Utils.Settings
             ShowCurrentPosition = true;
             TitleSetting = new TitleSetting { IsActive = true };
             PlayInBackground = false;
-            // 90 * 64000 = 5,760,000.
-            Timer = 90 * 64000;
+            // 90 minutes: 90 * 60000 = 5,400,000 ms.
+            Timer = 90 * 60000;
             SlideSpeed = 7;
             // Members not set here (IsLoop, PlayerAlwaysVisible, TitleAlwaysVisible, Theme,
             // Themes) start at their type defaults. A null Themes makes the loader build the
