@@ -53,6 +53,8 @@ namespace RelaxingMusic.Tests
             {
                 Program.Run(command);
             }
+            // The engine logs what the app throws and goes on, as Unity does; no job may throw.
+            Assert.DoesNotContain(Host.Log, (line) => line.StartsWith("Error: "));
         }
 
         public static GameObject Find(string path)
