@@ -74,8 +74,9 @@ namespace RelaxingMusic.Example
 
             GameObject model = Make("BackgroundModel", null, Vector3.zero, typeof(BackgroundModel));
             GameObject scene = Make("SceneController", null, Vector3.zero, typeof(SceneController));
+            GameObject ads = Make("AdMobManager", null, Vector3.zero, typeof(AdMobManager));
 
-            return new GameObject[] { camera, background, model, scene, BuildMoreApp(), BuildGUI() };
+            return new GameObject[] { camera, background, model, scene, ads, BuildMoreApp(), BuildGUI() };
         }
 
         private static GameObject BuildMoreApp()
@@ -107,8 +108,8 @@ namespace RelaxingMusic.Example
             GameObject ghost = Make("Ghost", gui.transform, new Vector3(-7f, -3.5f, 0), typeof(SpriteRenderer), typeof(Animation), typeof(SpriteAnimation));
             SpriteAnimation animation = ghost.GetComponent<SpriteAnimation>();
             animation.PlayOnStart = true;
-            animation.sprites = new System.Collections.Generic.List<Sprite> { Host.BlankSprite("ghost_open"), Host.BlankSprite("ghost_half"), Host.BlankSprite("ghost_closed") };
-            ghost.GetComponent<SpriteRenderer>().sprite = animation.sprites[0];
+            animation.sprites = new System.Collections.Generic.List<Sprite> { Host.BlankSprite("ghost_closed"), Host.BlankSprite("ghost_half"), Host.BlankSprite("ghost_open") };
+            ghost.GetComponent<SpriteRenderer>().sprite = animation.sprites[2];
 
             BuildMorePanel(gui.transform);
             return gui;

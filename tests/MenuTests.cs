@@ -48,8 +48,8 @@ namespace RelaxingMusic.Tests
         public void SettingsOpenAfterALoadedFullScreenAdClosesAndTheMusicPlaysOn()
         {
             AppScene.Load();
-            // The first page opened makes the ad manager, which loads the ads on later frames.
-            AppScene.Run("tap GUI/Player/PlayPause", "tap GUI/MoreButton", "wait 1.5", "tap " + BUTTONS + "About", "wait 1.5");
+            // The scene's ad manager has loaded the ads by now.
+            AppScene.Run("tap GUI/Player/PlayPause", "tap GUI/MoreButton", "wait 1.5");
             Host.Log.Clear();
 
             AppScene.Run("tap " + BUTTONS + "Settings");
@@ -83,15 +83,24 @@ namespace RelaxingMusic.Tests
         public void ALoadedBannerLowersThePanelsUntilAdsAreTurnedOff()
         {
             AppScene.Load();
+            Assert.Contains(Host.Log, (line) => line.EndsWith("loaded and shown at Top"));
+            GameObject backdrop = Camera.main.transform.Find("BannerBackground(Clone)/Background").gameObject;
+            Assert.True(backdrop.activeSelf);
             AppScene.Run("tap GUI/MoreButton", "wait 1.5", "tap " + BUTTONS + "SongList", "wait 1.5");
             RectTransform title = AppScene.Get<RectTransform>(MENU + "/Playlist/Canvas/Title");
             // A 50 dp banner at 320 dpi is 100 px high on a 1080 px screen.
             Assert.Equal(-(100f - 5f) * 600f / 1080f, title.offsetMax.y, 3);
-            GameObject backdrop = Camera.main.transform.Find("BannerBackground(Clone)/Background").gameObject;
-            Assert.True(backdrop.activeSelf);
 
             AppScene.Run("setting AreAds false");
             Assert.Equal(0f, title.offsetMax.y);
+            Assert.False(backdrop.activeSelf);
+
+            // A page opened with ads off has no offsets to restore: ads turned off again, or while
+            // a banner is loading, report no banner going away.
+            AppScene.Run("tap " + BUTTONS + "About", "wait 1.5", "setting AreAds false");
+            GameSetting.Instance.AreAds = true;
+            GameSetting.Instance.AreAds = false;
+            AppScene.Run("wait 0.2");
             Assert.False(backdrop.activeSelf);
         }
     }

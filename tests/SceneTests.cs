@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using RelaxingMusic.Models;
 using RelaxingMusic.Utils.Settings;
@@ -86,13 +87,15 @@ namespace RelaxingMusic.Tests
             Assert.Equal("bar_dark", AppScene.Get<Image>("GUI/Player/Canvas/Background").sprite.name);
             Assert.Equal("left_time_dark", AppScene.Sprite("GUI/LeftTime/LeftTimeLabel/Title"));
 
-            HashSet<string> ghost = new HashSet<string>();
+            List<string> ghost = new List<string>();
             for (int i = 0; i < 60; i++)
             {
                 AppScene.Run("wait 0.1");
                 ghost.Add(AppScene.Sprite("GUI/Ghost"));
             }
-            Assert.Equal(3, ghost.Count);
+            Assert.Equal(3, ghost.Distinct().Count());
+            // Between blinks, 2 to 4 s, it rests with its eyes open.
+            Assert.True(ghost.Count((sprite) => sprite == "ghost_open") > 40);
         }
 
         [Fact]

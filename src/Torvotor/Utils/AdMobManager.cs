@@ -7,7 +7,7 @@ namespace Torvotor.Utils
 
     /// <summary>
     /// Loads the banner and the full-screen ad while ads are on; a loaded banner gets its backdrop.
-    /// Made on first use and kept across scenes.
+    /// The main scene holds it; made on first use where a scene holds none. Kept across scenes.
     /// </summary>
     public class AdMobManager : MonoBehaviour
     {
@@ -20,7 +20,7 @@ namespace Torvotor.Utils
         public static event Action OnBannerLoaded;
 
         /// <summary>
-        /// Raised with false when the banner goes away because ads were turned off.
+        /// Raised with false when a loaded banner goes away because ads were turned off.
         /// </summary>
         public static event Action<bool> OnBannerShowHide;
 
@@ -38,7 +38,6 @@ namespace Torvotor.Utils
                 {
                     GameObject manager = new GameObject(typeof(AdMobManager).Name);
                     instance = manager.AddComponent<AdMobManager>();
-                    DontDestroyOnLoad(manager);
                 }
                 return instance;
             }
@@ -66,6 +65,8 @@ namespace Torvotor.Utils
 
         private void Awake()
         {
+            instance = this;
+            DontDestroyOnLoad(gameObject);
             GameSetting.Instance.OnAreAdsSettingChange += OnAreAdsChange;
             if (GameSetting.Instance.AreAds)
             {
@@ -114,15 +115,15 @@ namespace Torvotor.Utils
                 fullScreen.Destroy();
                 fullScreen = null;
             }
-            IsBannerLoaded = false;
             if (bannerBackground != null)
             {
                 bannerBackground.Hide();
             }
-            if (OnBannerShowHide != null)
+            if (IsBannerLoaded && OnBannerShowHide != null)
             {
                 OnBannerShowHide(false);
             }
+            IsBannerLoaded = false;
         }
 
         private void bannerLoaded(object sender, EventArgs e)
