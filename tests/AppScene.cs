@@ -77,7 +77,7 @@ namespace RelaxingMusic.Tests
             return Get<SpriteRenderer>(path).sprite.name;
         }
 
-        private static void SetStatic(Type type, string name, object value)
+        public static void SetStatic(Type type, string name, object value)
         {
             type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
         }

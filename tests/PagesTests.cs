@@ -1,3 +1,4 @@
+using RelaxingMusic.Models;
 using RelaxingMusic.MorePanel.Settings;
 using RelaxingMusic.Player;
 using RelaxingMusic.Utils.Settings;
@@ -47,6 +48,17 @@ namespace RelaxingMusic.Tests
             Assert.Equal(new object[] { 40f, 12, true, true, true, false, false, false },
                 new object[] { setting.Volume, setting.SlideSpeed, setting.PlayInBackground, setting.IsPlayerAlwaysVisible, setting.IsTitleAlwaysVisible, setting.ShowLeftTime, setting.ShowCurrentTime, setting.TitleSetting.IsActive });
             Assert.False(AppScene.Find("GUI/Player/Title").activeSelf);
+
+            // A GameSetting that the scene holds loads the stored settings and saves them when it goes.
+            Host.Shutdown();
+            Host.Reset(prefs);
+            AppScene.SetStatic(typeof(GameSetting), "applicationIsQuitting", false);
+            GameSetting placed = new GameObject("GameSetting").AddComponent<GameSetting>();
+            Assert.Equal(40f, GameSetting.Instance.Volume);
+            placed.Volume = 50f;
+            Object.Destroy(placed.gameObject);
+            AppScene.Load(prefs);
+            Assert.Equal(50f, GameSetting.Instance.Volume);
         }
 
         [Fact]
@@ -70,6 +82,7 @@ namespace RelaxingMusic.Tests
             }
             Assert.Equal("toggle_on", AppScene.Sprite(ROWS + "6/Toggle"));
             Assert.Equal(new[] { "Sounds/piano_G.mp3" }, MediaPlayer.DataSource.AudioPathsToList);
+            Assert.False(MediaPlayer.DataSource.ChangeTrack(new Track { Id = 7, Name = "piano_G", FileName = "Sounds/piano_G.mp3", IsAvailable = true, IsAllowed = false }));
 
             AppScene.Run("tap " + ROWS + "7/Toggle", "wait 0.2");
             Assert.Equal("toggle_off", AppScene.Sprite(ROWS + "7/Toggle"));
@@ -93,6 +106,10 @@ namespace RelaxingMusic.Tests
             AppScene.Run("set " + SETTINGS + "Timer/TimerObject/Minutes 2");
             Assert.Equal("02", AppScene.Get<UnityEngine.UI.InputField>(SETTINGS + "Timer/TimerObject/Minutes").text);
             Assert.Equal(2 * 60000, GameSetting.Instance.Timer);
+            UnityEngine.UI.InputField hours = AppScene.Get<UnityEngine.UI.InputField>(SETTINGS + "Timer/TimerObject/Hours");
+            hours.text = string.Empty;
+            hours.onEndEdit.Invoke(hours.text);
+            Assert.Equal("00", hours.text);
 
             AppScene.Run("tap " + SETTINGS + "Timer/Toggle", "tap GUI/MoreButton", "wait 1.5", "tap GUI/Player/PlayPause", "wait 1.5");
             Assert.Equal("00:02", AppScene.Text("GUI/LeftTime/LeftTimeLabel/Canvas/Time"));

@@ -86,6 +86,9 @@ namespace RelaxingMusic.Tests
             AppScene.Run("setting CurrentTheme Dark");
             Assert.Equal("bar_dark", AppScene.Get<Image>("GUI/Player/Canvas/Background").sprite.name);
             Assert.Equal("left_time_dark", AppScene.Sprite("GUI/LeftTime/LeftTimeLabel/Title"));
+            // A theme changed while a themed part is hidden, then changed back, reaches it.
+            AppScene.Run("setting ShowLeftTime false", "setting CurrentTheme Pink", "setting ShowLeftTime true", "setting CurrentTheme Dark");
+            Assert.Equal("left_time_dark", AppScene.Sprite("GUI/LeftTime/LeftTimeLabel/Title"));
 
             List<string> ghost = new List<string>();
             for (int i = 0; i < 60; i++)
@@ -120,6 +123,14 @@ namespace RelaxingMusic.Tests
             AppScene.Run("wait 0.1");
             Host.PointerMove(point);
             Host.PointerUp(point);
+            AppScene.Run("wait 0.3");
+            Assert.Equal("play", AppScene.Sprite("GUI/Player/PlayPause"));
+
+            // A drag that ends off the button leaves the next tap a click.
+            Host.PointerDown(point);
+            AppScene.Run("wait 0.1");
+            Host.PointerMove(point + new Vector2(300, 0));
+            Host.PointerUp(point + new Vector2(300, 0));
             AppScene.Run("wait 0.3");
             Assert.Equal("play", AppScene.Sprite("GUI/Player/PlayPause"));
 

@@ -112,9 +112,9 @@ namespace RelaxingMusic.Models
         /// </summary>
         public bool ChangeTrack(Track track)
         {
-            // Refuses when the stored list has no allowed track. The check looks at the list
-            // before the replacement.
-            if (this.Sounds.FindAll((t) => t.IsAllowed == true).Count < 1)
+            // Refuses when the list would have no allowed track: the other tracks and the new one
+            // are counted, as the list stands after the replacement.
+            if (this.Sounds.FindAll((t) => t.IsAllowed == true && t.Id != track.Id).Count < 1 && !track.IsAllowed)
             {
                 return false;
             }

@@ -40,6 +40,7 @@ namespace RelaxingMusic.MorePanel
 		private void OnDestroy()
 		{
 			AdMobManager.OnBannerShowHide -= ShowHideBanner;
+			AdMobManager.OnBannerLoaded -= OnBannerLoaded;
 		}
 
 		private void ShowHideBanner(bool show)

@@ -120,11 +120,13 @@ namespace RelaxingMusic.Scene
                     this.InfinitySign.gameObject.SetActive(false);
                 }
 
-                // TimeUntilEnd is in milliseconds.
-                TimeSpan ts = TimeSpan.FromMilliseconds(status.TimeUntilEnd);
+                // TimeUntilEnd is in milliseconds; one minute is added before the split into
+                // hours and minutes.
+                TimeSpan ts = TimeSpan.FromMilliseconds(status.TimeUntilEnd + 60000);
 
-                // Minutes are shown rounded up by adding one. For example, 90 500 ms gives 00:02.
-                this.TimerValue.text = string.Format("{0:D2}:{1:D2}", ts.Hours, ts.Minutes + 1);
+                // Minutes are shown rounded up by the added one. For example, 90 500 ms gives
+                // 00:02 and 59.5 minutes give 01:00.
+                this.TimerValue.text = string.Format("{0:D2}:{1:D2}", (int)ts.TotalHours, ts.Minutes);
 
             }
             else

@@ -177,8 +177,8 @@ namespace Torvotor.GUI
         }
         protected virtual void ButtonDown() { }
         /// <summary>
-        /// A release outside the collider never clicks and leaves allowClick unchanged; after a
-        /// drag, the first inside release only re-arms clicking.
+        /// A release outside the collider never clicks; after a drag, the release only re-arms
+        /// clicking, wherever it ends.
         /// </summary>
         protected virtual void ButtonUp(bool isOutside) {
             if (!isOutside)
@@ -191,6 +191,10 @@ namespace Torvotor.GUI
                 {
                     allowClick = true;
                 }
+            }
+            else
+            {
+                allowClick = true;
             }
         }
         protected virtual void ButtonClick() { }

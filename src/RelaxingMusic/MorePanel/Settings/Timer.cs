@@ -16,10 +16,10 @@ namespace RelaxingMusic.MorePanel.Settings
         {
             if (status.IsActive)
             {
-                // TimeUntilEnd is in milliseconds. For example, 5,430,000 ms is 1 h 30 min 30 s,
-                // shown as "01:31".
-                TimeSpan span = TimeSpan.FromMilliseconds((double) status.TimeUntilEnd);
-                base.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0:D2}:{1:D2}", span.Hours, span.Minutes + 1);
+                // TimeUntilEnd is in milliseconds, and a minute is added to round up. For example,
+                // 5,430,000 ms is 1 h 30 min 30 s, shown as "01:31"; 59 min 30 s shows "01:00".
+                TimeSpan span = TimeSpan.FromMilliseconds((double) (status.TimeUntilEnd + 0xea60));
+                base.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0:D2}:{1:D2}", (int) span.TotalHours, span.Minutes);
             }
             else
             {

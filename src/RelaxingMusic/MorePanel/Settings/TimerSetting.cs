@@ -40,8 +40,9 @@ namespace RelaxingMusic.MorePanel.Settings
 
         public void OnEndMinutesEdit(UnityEngine.UI.InputField field)
         {
-            // int.Parse throws on empty or non-numeric text; no range check exists below zero.
-            int num = int.Parse(field.text);
+            // Empty or non-numeric text counts as 0; no range check exists below zero.
+            int num;
+            int.TryParse(field.text, out num);
             if (num > 59)
             {
                 field.text = "59";
@@ -62,7 +63,8 @@ namespace RelaxingMusic.MorePanel.Settings
         /// </summary>
         public void OnEnHoursEdit(UnityEngine.UI.InputField field)
         {
-            int num = int.Parse(field.text);
+            int num;
+            int.TryParse(field.text, out num);
             if (num < 10)
             {
                 field.text = "0" + num.ToString();
@@ -75,7 +77,7 @@ namespace RelaxingMusic.MorePanel.Settings
         {
             // Stored in milliseconds: 3600000 per hour and 0xea60 (60000) per minute, so 1 h 30
             // min gives 3600000 + 1800000 = 5400000.
-            RelaxingMusic.Utils.Settings.GameSetting.Instance.Timer = ((this._hours * 3600000) + (this._minutes * 0xea60));
+            RelaxingMusic.Utils.Settings.GameSetting.Instance.Timer = ((this._hours * 3600000L) + (this._minutes * 0xea60));
             // Re-assigning true only when already active re-applies the flag after the duration
             // changes; a disabled timer stays disabled.
             if (RelaxingMusic.Utils.Settings.GameSetting.Instance.IsTimerActivated)
@@ -87,9 +89,9 @@ namespace RelaxingMusic.MorePanel.Settings
         private void loadFromSettings()
         {
             long timer = RelaxingMusic.Utils.Settings.GameSetting.Instance.Timer;
-            // TimeSpan.Hours is the hours component only (0 to 23), so a stored duration of a day
-            // or more loses whole days here.
-            _hours = TimeSpan.FromMilliseconds(timer).Hours;
+            // TotalHours counts whole days as hours too, so a stored duration of a day or more
+            // loads in full.
+            _hours = (int)TimeSpan.FromMilliseconds(timer).TotalHours;
             _minutes = TimeSpan.FromMilliseconds(timer).Minutes;
             hours.text = _hours.ToString();
             minutes.text = _minutes.ToString();

@@ -282,11 +282,15 @@ namespace RelaxingMusic.Utils.Settings
                     return null;
                 }
 
-                // An instance placed in the scene is used as is. Only an object created here runs
-                // init and survives scene loads.
+                // An instance placed in the scene is used once init has loaded the stored settings
+                // into it. Only an object created here survives scene loads.
                 if (instance == null)
                 {
                     instance = FindObjectOfType<GameSetting>();
+                    if (instance != null)
+                    {
+                        instance.init();
+                    }
 
                     // With more than one instance, this logs an error and keeps whichever one
                     // FindObjectOfType returned.

@@ -105,16 +105,16 @@ namespace RelaxingMusic.Utils.Theme
         private void OnEnable()
         {
             // The theme event fires only when the setting is assigned, so the current theme is
-            // applied on every enable.
+            // applied, and remembered, on every enable.
             UpdateTheme(GameSetting.Instance.CurrentTheme);
+            currentTheme = GameSetting.Instance.CurrentTheme;
 
             GameSetting.Instance.OnThemeChanged += CheckUpdate;
         }
 
         /// <summary>
         /// The setter fires even for an unchanged theme, so repeated values are skipped here.
-        /// firstUpdate forces the first event through, because currentTheme starts at the enum
-        /// default and OnEnable does not set it.
+        /// firstUpdate forces the first event through.
         /// </summary>
         private void CheckUpdate(ThemeModel.Theme value)
         {
