@@ -33,12 +33,12 @@ namespace RelaxingMusic.Models
         /// <summary>
         /// Only one listener is kept. Setting it replaces the previous one.
         /// </summary>
-        private Action<Sprite> onGotBackround = null;
+        private Action<Sprite> onGotBackground = null;
 
         public Action<Sprite> OnGotBackground
         {
-            get { return this.onGotBackround; }
-            set { this.onGotBackround = value; }
+            get { return this.onGotBackground; }
+            set { this.onGotBackground = value; }
         }
 
         /// <summary>

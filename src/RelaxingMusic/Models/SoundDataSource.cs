@@ -143,7 +143,7 @@ namespace RelaxingMusic.Models
             return this.Sounds.Find((t) => t.Id == ID);
         }
 
-        public Track GetTrakcFromFileName(string fileName)
+        public Track GetTrackFromFileName(string fileName)
         {
             return this.Sounds.Find((t) => t.FileName == fileName);
         }

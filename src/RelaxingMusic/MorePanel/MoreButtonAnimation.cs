@@ -124,27 +124,27 @@ namespace RelaxingMusic.MorePanel
         }
 
         private void SetMoveSequence(string name, float firstPosX, float secondPositionX,
-            float timeToFristPosX = 0.5f, float timeToSecondPoxX = 0.5f)
+            float timeToFirstPosX = 0.5f, float timeToSecondPosX = 0.5f)
         {
             // Re-enabled only by the sequence's final callback, so the button can't be clicked
             // mid-move.
             buttons[name].GetComponent<BoxCollider2D>().enabled = false;
             Sequence seq = DOTween.Sequence();
-            seq.Append(buttons[name].DOMoveX(firstPosX, timeToFristPosX));
-            seq.Append(buttons[name].DOMoveX(secondPositionX, timeToSecondPoxX));
+            seq.Append(buttons[name].DOMoveX(firstPosX, timeToFirstPosX));
+            seq.Append(buttons[name].DOMoveX(secondPositionX, timeToSecondPosX));
             seq.AppendCallback(() => { RemoveSequence(name); });            
             sequences.Add(name, seq);            
         }
 
         private void SetMoveToRightSequence(string name, float firstPosX, float secondPositionX, float firstPosY, float secondPosY,
-            float timeToFristPosX = 0.1f, float timeToSecondPosX = 0.1f, float timeToRightSideMove = 0.1f, float timeToFristPosY = 0.1f, float timeToSecondPosY = 0.1f)
+            float timeToFirstPosX = 0.1f, float timeToSecondPosX = 0.1f, float timeToRightSideMove = 0.1f, float timeToFirstPosY = 0.1f, float timeToSecondPosY = 0.1f)
         {
             buttons[name].GetComponent<BoxCollider2D>().enabled = false;
             Sequence sequence = DOTween.Sequence();
-            sequence.Append(buttons[name].DOMoveX(firstPosX, timeToFristPosX));
+            sequence.Append(buttons[name].DOMoveX(firstPosX, timeToFirstPosX));
             sequence.Append(buttons[name].DOMoveX(secondPositionX, timeToSecondPosX));
             sequence.Append(buttons[name].DOMoveX(mainButton.transform.position.x, timeToRightSideMove));
-            sequence.Append(buttons[name].DOMoveY(firstPosY, timeToFristPosY));
+            sequence.Append(buttons[name].DOMoveY(firstPosY, timeToFirstPosY));
             sequence.Append(buttons[name].DOMoveY(secondPosY, timeToSecondPosY));
             sequence.AppendCallback(() => { RemoveSequence(name); });
             sequences.Add(name, sequence);

@@ -62,13 +62,13 @@ namespace RelaxingMusic.MorePanel
 		private void OnBannerLoaded()
 		{
 			defaultValues = new List<Vector2>();
-			foreach (var tmpTransform in rTransforms)
+			foreach (var rTransform in rTransforms)
 			{
-				defaultValues.Add(tmpTransform.offsetMax);
+				defaultValues.Add(rTransform.offsetMax);
 				// Banner pixels minus 5, scaled to a 600-unit screen height. A 100px banner on a
 				// 1200px screen lowers the top by (100-5)*600/1200 = 47.5.
-				tmpTransform.offsetMax = new Vector2(tmpTransform.offsetMax.x,
-					tmpTransform.offsetMax.y - (AdMobManager.Instance.GetBannerHeightPx() - 5f) * 600f / Screen.height);
+				rTransform.offsetMax = new Vector2(rTransform.offsetMax.x,
+					rTransform.offsetMax.y - (AdMobManager.Instance.GetBannerHeightPx() - 5f) * 600f / Screen.height);
 			}
 		}
 	}

@@ -114,13 +114,13 @@ namespace RelaxingMusic.Player
             this.player = Torvotor.Utils.Player.MusicPlayer.Instance;
             // Assigned with '=' rather than '+=', so the last enabled MediaPlayer owns these
             // callbacks.
-            this.player.OnReady = new Action<bool>(this.OnConneted);
+            this.player.OnReady = new Action<bool>(this.OnConnected);
             this.player.OnEndTimer = new Action(this.OnEndTimer);
             // Added with '+=' each enable; ResetActions in OnDisable is what clears it before the
             // next enable adds it again.
             this.player.OnPause += new MusicPlayer.OnPauseDelegate(this.OnPause);
             // Read before Initialize so a service left running from an earlier session keeps its
-            // playlist instead of being overwritten in OnConneted.
+            // playlist instead of being overwritten in OnConnected.
             this.isNewService = !this.player.IsServiceRunning;
             // Initialize runs only on the first enable of this component, not on every re-enable.
             if (this.isFirstEnable)
@@ -235,7 +235,7 @@ namespace RelaxingMusic.Player
         /// Runs once the service connection reports; settings are applied on every connect, but the
         /// song list only when the service was newly started.
         /// </summary>
-        private void OnConneted(bool isConnected)
+        private void OnConnected(bool isConnected)
         {
             if (!isConnected) return;
             // Settings hold volume as 0 to 100 while the player takes 0 to 1, so 75 becomes 0.75.
@@ -257,7 +257,7 @@ namespace RelaxingMusic.Player
 			// Title lookup may fail for an unknown file name; the failure is swallowed so the bar
 			// update above still stands.
 			try {
-				TitleController.SongName = DataSource.GetTrakcFromFileName (this.currentSong).Name;
+				TitleController.SongName = DataSource.GetTrackFromFileName (this.currentSong).Name;
 			} catch (Exception) {
 			}
         }

@@ -16,7 +16,7 @@ namespace RelaxingMusic.Scene
         /// started by name so that StopCoroutine with the same string can stop them.
         /// </summary>
         private BackgroundModel model = null;
-        private SpriteRenderer SRendered = null;
+        private SpriteRenderer SRenderer = null;
         private SpriteRenderer BackgroundHelper = null;
         private float timeWhenGetSprite;
         private Color whiteClear = new Color(1, 1, 1, 0);
@@ -26,11 +26,11 @@ namespace RelaxingMusic.Scene
         /// These strings must match the iterator method names exactly, or starting by name fails.
         /// </summary>
         private string CHANGE_BACKGROUND_COROUTINE_NAME = "changeBackground";
-        private string SWAP_BACKGOROUND_COROUTINE_NAME = "changeBackgroundAnimation";
+        private string SWAP_BACKGROUND_COROUTINE_NAME = "changeBackgroundAnimation";
 
         private void Start()
         {
-            this.SRendered = this.GetComponent<SpriteRenderer>();
+            this.SRenderer = this.GetComponent<SpriteRenderer>();
             this.BackgroundHelper = this.transform.FindChild("BackgroundHelper").GetComponent<SpriteRenderer>();
 
             this.model = FindObjectOfType<BackgroundModel>();
@@ -71,8 +71,8 @@ namespace RelaxingMusic.Scene
         {
             this.BackgroundHelper.sprite = obj;
             // A sprite arriving during a fade restarts the fade from t = 0.
-            this.StopCoroutine(this.SWAP_BACKGOROUND_COROUTINE_NAME);
-            this.StartCoroutine(this.SWAP_BACKGOROUND_COROUTINE_NAME);
+            this.StopCoroutine(this.SWAP_BACKGROUND_COROUTINE_NAME);
+            this.StartCoroutine(this.SWAP_BACKGROUND_COROUTINE_NAME);
         }
 
         IEnumerator changeBackground()
@@ -103,7 +103,7 @@ namespace RelaxingMusic.Scene
             float t = 0;
             while (t < 1)
             {
-                this.SRendered.color = Color.Lerp(Color.white, this.whiteClear, t);
+                this.SRenderer.color = Color.Lerp(Color.white, this.whiteClear, t);
                 this.BackgroundHelper.color = Color.Lerp(this.whiteClear, Color.white, t);
                 // At a speed of 0.7 the fade takes about 1 / 0.7 ≈ 1.43 s, whatever the frame
                 // rate.
@@ -111,12 +111,12 @@ namespace RelaxingMusic.Scene
                 yield return new WaitForEndOfFrame();
             }
 
-            this.SRendered.color = Color.clear;
+            this.SRenderer.color = Color.clear;
             this.BackgroundHelper.color = Color.white;
             // The main renderer takes the new sprite and the helper goes clear again, so the next
             // fade starts from the same state.
-            this.SRendered.sprite = this.BackgroundHelper.sprite;
-            this.SRendered.color = Color.white;
+            this.SRenderer.sprite = this.BackgroundHelper.sprite;
+            this.SRenderer.color = Color.white;
             this.BackgroundHelper.color = this.whiteClear;
             this.StartCoroutine(this.CHANGE_BACKGROUND_COROUTINE_NAME);
 

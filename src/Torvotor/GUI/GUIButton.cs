@@ -20,7 +20,7 @@ namespace Torvotor.GUI
         public bool SoundOn;
         public bool IsScalable;
         private GUIButtonState state;
-        public  virtual event EventHandler<EventArgs> RealaseEvent
+        public  virtual event EventHandler<EventArgs> ReleaseEvent
         {
             add
             { releaseGesture.Released += value; }
@@ -157,14 +157,14 @@ namespace Torvotor.GUI
         protected virtual void OnEnable()
         {
             PressEvent += pressEvent;
-            RealaseEvent += releaseEvent;
+            ReleaseEvent += releaseEvent;
             transformGesture.TransformStarted += transformGesture_TransformStarted;
         }
 
         protected virtual void OnDisable()
         {
             PressEvent -= pressEvent;
-            RealaseEvent -= releaseEvent;
+            ReleaseEvent -= releaseEvent;
             transformGesture.TransformStarted -= transformGesture_TransformStarted;
         }
         private void Init()

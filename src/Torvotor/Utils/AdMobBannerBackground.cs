@@ -22,7 +22,7 @@ namespace Torvotor.Utils
 
         private Transform BGTransform;
 
-        private Transform LineTransfrom;
+        private Transform LineTransform;
 
         private Transform Transform;
 
@@ -41,7 +41,7 @@ namespace Torvotor.Utils
             this.LineGO = this.transform.Find("Line").gameObject;
 
             this.BGTransform = this.SpriteBgGO.transform;
-            this.LineTransfrom = this.LineGO.transform;
+            this.LineTransform = this.LineGO.transform;
             this.Transform = this.transform;
 
             // Both parts start hidden until Show or SetHeight is called.
@@ -110,8 +110,8 @@ namespace Torvotor.Utils
             this.BGTransform.localScale = BGScale;
             this.BGTransform.localPosition = BGPosition;
 
-            this.LineTransfrom.localScale = LineScale;
-            this.LineTransfrom.localPosition = LinePosition;
+            this.LineTransform.localScale = LineScale;
+            this.LineTransform.localPosition = LinePosition;
 
             // Setting the height also shows both parts, so no separate Show call is needed.
             this.SpriteBgGO.SetActive(true);

@@ -55,21 +55,21 @@ namespace RelaxingMusic.MorePanel.Playlist
 			int iteration = 0;
 			foreach (var item in MediaPlayer.DataSource.Sounds)
 			{
-				var tmp = ((GameObject) Instantiate(prefab)).GetComponent<SongRowController>();
-				if (tmp == null)
+				var row = ((GameObject) Instantiate(prefab)).GetComponent<SongRowController>();
+				if (row == null)
 				{
 					// Stops when the prefab has no SongRowController.
 					break;
 				}
 
-				tmp.Track = item;
-				tmp.PlaylistController = this;
+				row.Track = item;
+				row.PlaylistController = this;
 				
-				tmp.transform.SetParent(parent);
-				tmp.transform.localScale = Vector2.one;
+				row.transform.SetParent(parent);
+				row.transform.localScale = Vector2.one;
 				// Row i is centred at x = 298.5, y = -(78i + 39); the third row (i = 2) sits at y
 				// = -195.
-				tmp.transform.localPosition = new Vector2(ROW_WIDTH / 2f, -ROW_HEIGHT * iteration - ROW_HEIGHT / 2f);
+				row.transform.localPosition = new Vector2(ROW_WIDTH / 2f, -ROW_HEIGHT * iteration - ROW_HEIGHT / 2f);
 				iteration++;
 				// Adds one row per frame.
 				yield return new WaitForEndOfFrame();

@@ -14,10 +14,10 @@ namespace RelaxingMusic.MorePanel.Playlist
 		{
 			get
 			{
-				var tmp = new List<RectTransform>();
-				tmp.Add(transform.FindChild("Title").GetComponent<RectTransform>());
-				tmp.Add(transform.FindChild("Scroll View").GetComponent<RectTransform>());
-				return tmp;
+				var rTransforms = new List<RectTransform>();
+				rTransforms.Add(transform.FindChild("Title").GetComponent<RectTransform>());
+				rTransforms.Add(transform.FindChild("Scroll View").GetComponent<RectTransform>());
+				return rTransforms;
 			}
 		}
 	}

@@ -12,9 +12,9 @@ namespace RelaxingMusic.MorePanel.Playlist
         {
             get
             {
-                List<RectTransform> val = new List<RectTransform>();
-                val.Add(transform.FindChild("Canvas/Scroll View").GetComponent<RectTransform>());
-                return val;
+                List<RectTransform> rTransforms = new List<RectTransform>();
+                rTransforms.Add(transform.FindChild("Canvas/Scroll View").GetComponent<RectTransform>());
+                return rTransforms;
             }
         }
     }

@@ -12,7 +12,7 @@ namespace RelaxingMusic.MorePanel.Settings
     public class SlideSpeedSetting : Setting<UnityEngine.UI.Slider>
     {
         private const int MAX_VALUE = 60;
-        private const int MIN_VALLUE = 0;
+        private const int MIN_VALUE = 0;
         private UnityEngine.UI.Text textValue;
         private BackgroundBehaviour backgroundBehaviour;
 

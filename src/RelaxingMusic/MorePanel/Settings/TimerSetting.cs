@@ -55,7 +55,7 @@ namespace RelaxingMusic.MorePanel.Settings
                 field.text = "0" + num.ToString();
             }
             _minutes = num;
-            setInSetttings();
+            setInSettings();
         }
 
         /// <summary>
@@ -70,10 +70,10 @@ namespace RelaxingMusic.MorePanel.Settings
                 field.text = "0" + num.ToString();
             }
             _hours = num;
-            setInSetttings();
+            setInSettings();
         }
 
-        private void setInSetttings()
+        private void setInSettings()
         {
             // Stored in milliseconds: 3600000 per hour and 0xea60 (60000) per minute, so 1 h 30
             // min gives 3600000 + 1800000 = 5400000.
@@ -100,7 +100,7 @@ namespace RelaxingMusic.MorePanel.Settings
         protected override void onToggle(bool value)
         {
             RelaxingMusic.Utils.Settings.GameSetting.Instance.IsTimerActivated = value;
-            setInSetttings();
+            setInSettings();
         }
 
         /// <summary>
