@@ -132,10 +132,9 @@ namespace RelaxingMusic.Models
             this.isLoadCoroutineRunning = true;
             ResourceRequest req = Resources.LoadAsync<GameObject>(FOLDER_PATH + prefab);
             yield return req;
-            var tmp = req.asset as GameObject;
             // The prefab must exist under Resources/Prefabs/Backgrounds/ and carry a
             // BackgroundDataSource.
-            this.currentData = tmp.GetComponent<BackgroundDataSource>();
+            this.currentData = (req.asset as GameObject).GetComponent<BackgroundDataSource>();
 
             if (this.OnGotBackground != null)
             {

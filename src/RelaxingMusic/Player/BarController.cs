@@ -155,10 +155,9 @@ namespace RelaxingMusic.Player
         public void Stop()
         {
             StopCoroutine(PROGRESS_BAR_COROUTINE_NAME);
-            BarController bController = this;
             // This chain also sets Percent to zero, resetting the fill and the pointer and raising
             // OnTimeChanged with 0.
-            durationInSeconds = bController.duration = bController.currentPosition = bController.Percent = bController.CurrentPositionInSecond = 0;
+            durationInSeconds = duration = currentPosition = Percent = CurrentPositionInSecond = 0;
         }
 
         IEnumerator testCoroutine()

@@ -114,11 +114,11 @@ namespace RelaxingMusic.Player
             this.player = Torvotor.Utils.Player.MusicPlayer.Instance;
             // Assigned with '=' rather than '+=', so the last enabled MediaPlayer owns these
             // callbacks.
-            this.player.OnReady = new Action<bool>(this.OnConnected);
-            this.player.OnEndTimer = new Action(this.OnEndTimer);
+            this.player.OnReady = this.OnConnected;
+            this.player.OnEndTimer = this.OnEndTimer;
             // Added with '+=' each enable; ResetActions in OnDisable is what clears it before the
             // next enable adds it again.
-            this.player.OnPause += new MusicPlayer.OnPauseDelegate(this.OnPause);
+            this.player.OnPause += this.OnPause;
             // Read before Initialize so a service left running from an earlier session keeps its
             // playlist instead of being overwritten in OnConnected.
             this.isNewService = !this.player.IsServiceRunning;
@@ -245,7 +245,7 @@ namespace RelaxingMusic.Player
             {
                 player.SetSongs(DataSource.AudioPathsToList);
             }
-            player.OnGotPlayerInfo = new Action<PlayerInfo>(this.OnGotPlayerInfo);
+            player.OnGotPlayerInfo = this.OnGotPlayerInfo;
             player.GetPlayerInfo();
         }
 

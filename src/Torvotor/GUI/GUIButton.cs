@@ -229,7 +229,7 @@ namespace Torvotor.GUI
             if (state == GUIButtonState.ENABLED && IsScalable == true)
             {
                 float elapsedTime = 0.0f;
-                Vector2 startScale = (Vector2)gameObject.transform.localScale;
+                Vector2 startScale = gameObject.transform.localScale;
             
                 while (elapsedTime < time)
                 {

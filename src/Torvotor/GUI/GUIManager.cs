@@ -17,7 +17,7 @@ namespace Torvotor.GUI {
 				// ReferenceEquals skips Unity's overloaded null check, so a destroyed instance is
 				// not recreated.
 				if (object.ReferenceEquals(instance, null)) {
-					instance = (GUIManager)Instantiate(Resources.Load<GUIManager>(PREFAB_PATH));
+					instance = Instantiate(Resources.Load<GUIManager>(PREFAB_PATH));
 					instance.name = GAME_OBJECT_NAME;
 
 					// The camera needs a 2D layer so TouchScript can hit sprite colliders.

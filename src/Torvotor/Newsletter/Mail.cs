@@ -25,11 +25,11 @@ namespace Torvotor.Newsletter
             byte[] bytes = Encoding.ASCII.GetBytes(format);
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
-            request.ContentLength = (long)bytes.Length;
+            request.ContentLength = bytes.Length;
 
             using (Stream stream = request.GetRequestStream())
             {
-                stream.Write(bytes, 0, (int)bytes.Length);
+                stream.Write(bytes, 0, bytes.Length);
             }
 
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();

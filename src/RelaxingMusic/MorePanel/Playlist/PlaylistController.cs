@@ -55,7 +55,7 @@ namespace RelaxingMusic.MorePanel.Playlist
 			int iteration = 0;
 			foreach (var item in MediaPlayer.DataSource.Sounds)
 			{
-				var row = ((GameObject) Instantiate(prefab)).GetComponent<SongRowController>();
+				var row = Instantiate(prefab).GetComponent<SongRowController>();
 				if (row == null)
 				{
 					// Stops when the prefab has no SongRowController.

@@ -30,14 +30,14 @@ namespace RelaxingMusic.MorePanel.Playlist
         /// </summary>
         protected override void OnDisable()
         {
-            base.OnToggle -= new ToggleButton.OnValueChange<bool>(this.OnToggleSong);
+            base.OnToggle -= this.OnToggleSong;
             base.OnDisable();
         }
 
         protected override void OnEnable()
         {
             base.OnEnable();
-            base.OnToggle += new ToggleButton.OnValueChange<bool>(this.OnToggleSong);
+            base.OnToggle += this.OnToggleSong;
         }
 
         private void OnToggleSong(bool value)

@@ -35,13 +35,13 @@ namespace RelaxingMusic.MorePanel.Settings
             // null access.
             if (GameSetting.Instance != null)
             {
-                GameSetting.Instance.OnPlayInBackgroundUnlockedChanged -= new GameSetting.OnSettingChange<bool>(this.OnChange);
+                GameSetting.Instance.OnPlayInBackgroundUnlockedChanged -= this.OnChange;
             }
         }
 
         protected void OnEnable()
         {
-            GameSetting.Instance.OnPlayInBackgroundUnlockedChanged += new GameSetting.OnSettingChange<bool>(this.OnChange);
+            GameSetting.Instance.OnPlayInBackgroundUnlockedChanged += this.OnChange;
         }
 
         protected override void onToggle(bool value)

@@ -108,9 +108,8 @@ namespace RelaxingMusic.MorePanel.Settings
         /// </summary>
         protected override void loadValue()
         {
-            MusicPlayer instance = MusicPlayer.Instance;
-            instance.OnGotTimer = (MusicPlayer.OnGotTimerInfo)Delegate.Combine(instance.OnGotTimer, new MusicPlayer.OnGotTimerInfo(GotTimerStatus));
-            MusicPlayer.Instance.OnPause += new MusicPlayer.OnPauseDelegate(OnPause);
+            MusicPlayer.Instance.OnGotTimer += GotTimerStatus;
+            MusicPlayer.Instance.OnPause += OnPause;
         }
 
         /// <summary>
