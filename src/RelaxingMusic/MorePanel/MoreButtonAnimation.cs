@@ -2,6 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
 using Torvotor.GUI;
+using RelaxingMusic.MorePanel.Animations;
 
 namespace RelaxingMusic.MorePanel
 {
@@ -81,10 +82,14 @@ namespace RelaxingMusic.MorePanel
             sequences.Clear();
             // Each button overshoots, then settles inward, e.g. Playlist goes to -4.5 and back to
             // -3.75 in 0.1 s steps.
-            SetMoveSequence(PLAYLIST_BUTTON, -4.5f, -3.75f, 0.1f, 0.1f);
-            SetMoveSequence(SETTING_BUTTON, -1.5f, -1.25f, 0.1f, 0.1f);
-            SetMoveSequence(APP_BUTTON, 1.5f, 1.25f, 0.1f, 0.1f);
-            SetMoveSequence(ABOUT_BUTTON, 4.5f, 3.75f, 0.1f, 0.1f);
+            SetMoveSequence(PLAYLIST_BUTTON, -4.5f, -3.75f, AnimationsTime.SHOW_ANIMATION_TO_FIRST_X_POSITION,
+                AnimationsTime.SHOW_ANIMATION_TO_SECOND_X_POSITION);
+            SetMoveSequence(SETTING_BUTTON, -1.5f, -1.25f, AnimationsTime.SHOW_ANIMATION_TO_FIRST_X_POSITION,
+                AnimationsTime.SHOW_ANIMATION_TO_SECOND_X_POSITION);
+            SetMoveSequence(APP_BUTTON, 1.5f, 1.25f, AnimationsTime.SHOW_ANIMATION_TO_FIRST_X_POSITION,
+                AnimationsTime.SHOW_ANIMATION_TO_SECOND_X_POSITION);
+            SetMoveSequence(ABOUT_BUTTON, 4.5f, 3.75f, AnimationsTime.SHOW_ANIMATION_TO_FIRST_X_POSITION,
+                AnimationsTime.SHOW_ANIMATION_TO_SECOND_X_POSITION);
         }
 
         public void PlayHideAnimation()
@@ -124,7 +129,7 @@ namespace RelaxingMusic.MorePanel
         }
 
         private void SetMoveSequence(string name, float firstPosX, float secondPositionX,
-            float timeToFirstPosX = 0.5f, float timeToSecondPosX = 0.5f)
+            float timeToFirstPosX = ANIMATION_TIME, float timeToSecondPosX = ANIMATION_TIME)
         {
             // Re-enabled only by the sequence's final callback, so the button can't be clicked
             // mid-move.
@@ -137,7 +142,9 @@ namespace RelaxingMusic.MorePanel
         }
 
         private void SetMoveToRightSequence(string name, float firstPosX, float secondPositionX, float firstPosY, float secondPosY,
-            float timeToFirstPosX = 0.1f, float timeToSecondPosX = 0.1f, float timeToRightSideMove = 0.1f, float timeToFirstPosY = 0.1f, float timeToSecondPosY = 0.1f)
+            float timeToFirstPosX = AnimationsTime.MOVE_TO_RIGHT_FIRST, float timeToSecondPosX = AnimationsTime.MOVE_TO_RIGHT_SECOND,
+            float timeToRightSideMove = AnimationsTime.MOVE_TO_RIGHT_THIRD, float timeToFirstPosY = AnimationsTime.MOVE_TO_RIGHT_FOURTH,
+            float timeToSecondPosY = AnimationsTime.MOVE_TO_RIGHT_FIFTH)
         {
             buttons[name].GetComponent<BoxCollider2D>().enabled = false;
             Sequence sequence = DOTween.Sequence();
@@ -157,7 +164,7 @@ namespace RelaxingMusic.MorePanel
                 pair.Value.GetComponent<GUIButton>().StartScale = Vector3.one;
                 Sequence sequence = DOTween.Sequence();
                 sequence.Append(pair.Value.DOMoveY(0f, 1f));
-                sequence.Append(pair.Value.DOMoveX(0f, 0.5f));
+                sequence.Append(pair.Value.DOMoveX(0f, ANIMATION_TIME));
                 sequences.Add(pair.Key, sequence);
             }
         }
@@ -168,7 +175,7 @@ namespace RelaxingMusic.MorePanel
             {       
                 // Started outside any stored sequence, so a later kill of the sequences does not
                 // stop this scale tween.
-                pair.Value.DOScale(0.6f, 0.5f);
+                pair.Value.DOScale(0.6f, AnimationsTime.WHOLE_MOVE_TO_RIGHT_TIME);
                 // Keeps the button's own resting scale in line with the shrunken size.
                 pair.Value.GetComponent<GUIButton>().StartScale = new Vector3(0.6f, 0.6f, 0.6f);         
             }

@@ -65,10 +65,10 @@ namespace RelaxingMusic.MorePanel
 			foreach (var rTransform in rTransforms)
 			{
 				defaultValues.Add(rTransform.offsetMax);
-				// Banner pixels minus 5, scaled to a 600-unit screen height. A 100px banner on a
-				// 1200px screen lowers the top by (100-5)*600/1200 = 47.5.
+				// Banner pixels minus the MARGIN of 5, scaled to a 600-unit screen height. A 100px
+				// banner on a 1200px screen lowers the top by (100-5)*600/1200 = 47.5.
 				rTransform.offsetMax = new Vector2(rTransform.offsetMax.x,
-					rTransform.offsetMax.y - (AdMobManager.Instance.GetBannerHeightPx() - 5f) * 600f / Screen.height);
+					rTransform.offsetMax.y - (AdMobManager.Instance.GetBannerHeightPx() - AdMobBannerBackground.MARGIN) * 600f / Screen.height);
 			}
 		}
 	}

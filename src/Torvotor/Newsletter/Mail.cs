@@ -21,7 +21,7 @@ namespace Torvotor.Newsletter
             // A null email is sent as an empty value and the address is percent-escaped, so ASCII
             // encoding suffices.
             string format = "email=" + Uri.EscapeDataString(email ?? string.Empty);
-            format = format + "&name=" + "pl.torvotor.relaxingmusicromanticpiano";
+            format = format + "&name=" + NAME;
             byte[] bytes = Encoding.ASCII.GetBytes(format);
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";

@@ -18,7 +18,7 @@ namespace RelaxingMusic.MorePanel.Settings
             {
                 // TimeUntilEnd is in milliseconds, and a minute is added to round up. For example,
                 // 5,430,000 ms is 1 h 30 min 30 s, shown as "01:31"; 59 min 30 s shows "01:00".
-                TimeSpan span = TimeSpan.FromMilliseconds(status.TimeUntilEnd + 0xea60);
+                TimeSpan span = TimeSpan.FromMilliseconds(status.TimeUntilEnd + 60000);
                 base.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0:D2}:{1:D2}", (int) span.TotalHours, span.Minutes);
             }
             else

@@ -75,9 +75,9 @@ namespace RelaxingMusic.MorePanel.Settings
 
         private void setInSettings()
         {
-            // Stored in milliseconds: 3600000 per hour and 0xea60 (60000) per minute, so 1 h 30
+            // Stored in milliseconds: 3600000 per hour and 60000 per minute, so 1 h 30
             // min gives 3600000 + 1800000 = 5400000.
-            RelaxingMusic.Utils.Settings.GameSetting.Instance.Timer = ((this._hours * 3600000L) + (this._minutes * 0xea60));
+            RelaxingMusic.Utils.Settings.GameSetting.Instance.Timer = ((this._hours * 3600000L) + (this._minutes * 60000));
             // Re-assigning true only when already active re-applies the flag after the duration
             // changes; a disabled timer stays disabled.
             if (RelaxingMusic.Utils.Settings.GameSetting.Instance.IsTimerActivated)
